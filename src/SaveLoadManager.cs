@@ -5,10 +5,10 @@ using Inklewriter.Unity;
 
 public static class SaveLoadManager {
 
-    public static void SavePlayer()
+    public static void SavePlayer(List<int> optionIndexes)
     {
         SaveData data = new SaveData();
-        data.optionIndexes = new List<int>();
+        data.optionIndexes = optionIndexes;
 
         File.WriteAllText(Application.persistentDataPath + "/player.ser", JsonUtility.ToJson(data));
         Debug.Log("Progress Saved.");

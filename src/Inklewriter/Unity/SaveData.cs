@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+
+namespace Inklewriter.Unity
+{
+    [System.Serializable]
+    public class SaveData
+    {
+        public List<int> optionIndexes;
+    }
+}
