@@ -83,9 +83,9 @@ public static class Host
     {
         GameObject target = null;
         if (int.TryParse(command, out int n))
-            target = Live().Where(o => o.name == "Option").ElementAtOrDefault(n - 1);
+            target = Engine.Active().Where(o => o.name == "Option").ElementAtOrDefault(n - 1);
         else if (commands.Contains(" " + command + " "))
-            target = Live().FirstOrDefault(o => o.name == command);
+            target = Engine.Active().FirstOrDefault(o => o.name == command);
         else
             return "Unknown command: " + command;
         if (command == "esc")
@@ -105,7 +105,7 @@ public static class Host
         var lines = new List<string> { $"== {Engine.scene} | camera {cam.r * 255:0},{cam.g * 255:0},{cam.b * 255:0}"
             + (music ? $" | music {music.audioSrc.volume:0.##}" : "")
             + $" | cursor {(Cursor.visible ? "visible" : "hidden")} at {Cursor.hotSpot.x},{Cursor.hotSpot.y}" };
-        foreach (var o in Live())
+        foreach (var o in Engine.Active())
         {
             Text text = o.GetComponent<Text>();
             Image image = o.GetComponent<Image>();
@@ -114,8 +114,6 @@ public static class Host
         }
         return string.Join("\n", lines);
     }
-
-    static IEnumerable<GameObject> Live() => Engine.objects.Where(o => o.activeInHierarchy);
 
     static GameObject Make(string name, GameObject parent = null, System.Action click = null, string label = null)
     {

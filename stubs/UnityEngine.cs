@@ -16,7 +16,7 @@ namespace UnityEngine
         public static implicit operator bool(Object o) => o != null && !o.destroyed;
 
         public static T FindObjectOfType<T>() where T : Object =>
-            Engine.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<T>().FirstOrDefault();
+            Engine.Active().SelectMany(o => o.components).OfType<T>().FirstOrDefault();
 
         public static void Destroy(Object o)
         {
@@ -170,8 +170,9 @@ namespace UnityEngine
         public static string scene, pending;
         public static float time;
 
-        static IEnumerable<MonoBehaviour> Live() =>
-            objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<MonoBehaviour>().ToList();
+        public static List<GameObject> Active() => objects.Where(o => o.activeInHierarchy).ToList();
+
+        static IEnumerable<MonoBehaviour> Live() => Active().SelectMany(o => o.components).OfType<MonoBehaviour>().ToList();
 
         static void Send(MonoBehaviour target, string method) =>
             target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(target, null);

@@ -14,7 +14,7 @@ namespace Inklewriter.Unity
         public GameObject exitButton;
 
         StoryPlayer player;
-        List<Option> options = new List<Option>();
+        List<Option> options;
         List<Button> optionButtons = new List<Button>();
         List<int> optionIndexes = new List<int>();
 
