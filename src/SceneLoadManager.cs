@@ -24,7 +24,7 @@ public class SceneLoadManager : MonoBehaviour {
 
     void OnEnable()
     {
-        cam = Camera.main.GetComponent<Camera>();
+        cam = Camera.main;
         mm = FindObjectOfType<MuteMusic>();
         mm.audioSrc.enabled = true;
         if (MuteMusic.mMuteOff == true)
