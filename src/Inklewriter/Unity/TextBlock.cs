@@ -15,10 +15,10 @@ namespace Inklewriter.Unity
             if (!string.IsNullOrEmpty(p.Image))
             {
                 string src = FileNameWithoutExtension(p.Image);
-                var t = Resources.Load<Sprite>(src);
-                if (t)
+                var sprite = Resources.Load<Sprite>(src);
+                if (sprite)
                 {
-                    image.sprite = t;
+                    image.sprite = sprite;
                     image.SetNativeSize();
                 }
             }
